@@ -16,6 +16,8 @@ public static class Game
         Engine.Reset();
         Engine.RegisterScene("Intro", Scenes.Intro);
         Engine.RegisterScene("Menu", Scenes.Menu);
+        Engine.RegisterScene("Combat", fighters ? (Action)Scenes.Fighters : Scenes.Platformer);
+        Engine.RegisterScene("AfterGame", Scenes.AfterGame);
         Engine.LoadNow("Intro");
     }
 
