@@ -21,7 +21,7 @@ public class LoadingScript : MonoBehaviour {
     }
     IEnumerator LoadLevel(string Level)
     {
-        SceneManager.LoadSceneAsync(Level);
+        async = SceneManager.LoadSceneAsync(Level);
         yield return async;
     }
 	void OnGUI ()

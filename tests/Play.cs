@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,12 @@ public abstract class Play : IDisposable
         Game.Start(fighters);
     }
 
+    protected void ToMenu()
+    {
+        Start();
+        Do("click Skip skipMovie", "wait 0.1");
+    }
+
     protected void Do(params string[] commands)
     {
         foreach (string c in commands)
@@ -34,6 +41,11 @@ public abstract class Play : IDisposable
     protected static T Get<T>(string name)
     {
         return Game.Find(name).GetComponent<T>();
+    }
+
+    protected static bool Shown(string name)
+    {
+        return Engine.Objects.Any(o => o.name == name && o.activeInHierarchy);
     }
 
     public virtual void Dispose()
