@@ -15,7 +15,8 @@ public class MenuTests : Play
         Assert.Equal(0, PlayerPrefs.GetInt("Player"));
         Assert.True(Shown("LoadingPicture"));
         Assert.True(Get<LoadingScript>("Menu").enabled);
-        Do("wait 0.1");
+        Do("wait 0.02");
+        Assert.Equal("progress", Assert.Single(GUI.drawn).name);
         Assert.Equal("Combat", Engine.SceneName);
     }
 

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +12,8 @@ using Xunit;
 public abstract class Play : IDisposable
 {
     protected readonly StringWriter log = new StringWriter();
+    protected HttpListener server;
+    protected string url;
 
     protected Play()
     {
@@ -17,6 +21,29 @@ public abstract class Play : IDisposable
         instanciateSondScript.k = 0;
         banner.k = 0;
         Environment.SetEnvironmentVariable("RANDOM_SEED", "1");
+    }
+
+    // The score server stand-in on a free port, where the game's addresses point.
+    protected void Serve()
+    {
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        url = "http://localhost:" + ((IPEndPoint)free.LocalEndpoint).Port + "/unity_test/";
+        free.Stop();
+        Environment.SetEnvironmentVariable("SCORES_URL", url);
+        server = ScoreServer.Server.Start(url);
+    }
+
+    protected void SignIn(string id, string name)
+    {
+        Environment.SetEnvironmentVariable("FB_USER_ID", id);
+        Environment.SetEnvironmentVariable("FB_USER_NAME", name);
+        Do("click Facebook bntconnect Menu", "wait 0.5");
+    }
+
+    protected string Ranking()
+    {
+        return new WWW(url + "ranking.php").text;
     }
 
     protected void Start(bool fighters = false)
@@ -52,5 +79,10 @@ public abstract class Play : IDisposable
     {
         Engine.Reset();
         Engine.Out = Console.Out;
+        server?.Stop();
+        foreach (string setting in new[] { "SCORES_URL", "FB_USER_ID", "FB_USER_NAME" })
+        {
+            Environment.SetEnvironmentVariable(setting, null);
+        }
     }
 }
