@@ -144,7 +144,7 @@ public abstract class IFighter : MonoBehaviour
             EnemyMesh.GetComponent<IFighter>().takeDamage(3);
             if (r==0)
             {
-                CharacterAnimationState = FighterStates.atkrp2;
+                CharacterAnimationState = FighterStates.atkrp1;
 
             }
             else
