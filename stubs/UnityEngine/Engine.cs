@@ -172,7 +172,7 @@ namespace UnityEngine
             sceneIndex = index;
             foreach (GameObject o in objects.Skip(first).Where(o => o.activeInHierarchy).ToList())
             {
-                Activate(o);
+                Activate(o, true);
             }
             foreach (MonoBehaviour b in Live())
             {
@@ -232,10 +232,11 @@ namespace UnityEngine
             }
         }
 
-        // Awake once and OnEnable, for an object that became active in the scene.
-        internal static void Activate(GameObject go)
+        // Awake once and OnEnable, for an object that became active in the scene; a new object's
+        // components that an Awake already added and woke are not woken again.
+        internal static void Activate(GameObject go, bool fresh = false)
         {
-            go.components.ToList().ForEach(c => Wake(c));
+            go.components.Where(c => !fresh || !((c as MonoBehaviour)?.awoken ?? true)).ToList().ForEach(c => Wake(c));
         }
 
         internal static void Wake(Component c)
@@ -411,7 +412,7 @@ namespace UnityEngine
             copy.transform.position = source.transform.position;
             if (!building)
             {
-                Tree(copy).Where(o => o.activeInHierarchy).ToList().ForEach(o => Activate(o));
+                Tree(copy).Where(o => o.activeInHierarchy).ToList().ForEach(o => Activate(o, true));
             }
             return (T)map[original];
         }
