@@ -142,7 +142,8 @@ namespace UnityEngine
             }
         }
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -1)
+        // Without a mask, every layer but 2, Ignore Raycast.
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = ~(1 << 2))
         {
             RaycastHit2D best = new RaycastHit2D { distance = float.PositiveInfinity };
             foreach (Collider2D c in Colliders(layerMask))
