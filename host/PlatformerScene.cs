@@ -5,13 +5,14 @@ using UnityStandardAssets._2D;
 public static partial class Scenes
 {
     // The platformer fight: ground from x -11 to 11 with its top at y 0 (layer 8), a border at each
-    // end low enough for a jump to clear, and the Restarter below. Bodies are 1 x 2 units.
+    // end low enough for a jump to clear and wider than AiEnemy's one-unit step, and the Restarter
+    // below. Bodies are 1 x 2 units.
     public static void Platformer()
     {
         GameObject ground = Solid(Make("Ground"), 0, -0.5f, 22, 1);
         ground.layer = 8;
-        Solid(Make("BorderLeft"), -10.5f, 1.25f, 1, 2.5f).tag = "bordure";
-        Solid(Make("BorderRight"), 10.5f, 1.25f, 1, 2.5f).tag = "bordure";
+        Solid(Make("BorderLeft"), -10, 1.25f, 2, 2.5f).tag = "bordure";
+        Solid(Make("BorderRight"), 10, 1.25f, 2, 2.5f).tag = "bordure";
         Add<Restarter>(Solid(Make("Restarter"), 0, -4, 60, 2, true));
 
         RuntimeAnimatorController controller = new RuntimeAnimatorController("idle");

@@ -192,7 +192,7 @@ public class PlatformerTests : Play
         GameObject first = chadlia.gameObject;
         Do("axis Horizontal -1", "axis Vertical 1");
         Assert.True(Until(() => Game.Find("chadlia") != first, 10));
-        Assert.Equal("Combat", Engine.SceneName);
+        Assert.True(chadlia.position.y < 0);
     }
 
     [Fact]
