@@ -138,7 +138,9 @@ namespace UnityEngine
             }
             else
             {
-                body.velocity = new Vector2(body.velocity.x, 0);
+                // Resting on it, friction 0.4 (Unity's default material) slows the sliding.
+                float x = Math.Abs(body.velocity.x) - (move.y > 0 ? 0.4f * -gravity.y * body.gravityScale * Engine.Step : 0);
+                body.velocity = new Vector2(Math.Sign(body.velocity.x) * Math.Max(0, x), 0);
             }
         }
 
