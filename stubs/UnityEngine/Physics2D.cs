@@ -138,11 +138,14 @@ namespace UnityEngine
             }
             else
             {
-                body.velocity = new Vector2(body.velocity.x, 0);
+                // Resting on it, friction 0.4 (Unity's default material) slows the sliding.
+                float x = Math.Abs(body.velocity.x) - (move.y > 0 ? 0.4f * -gravity.y * body.gravityScale * Engine.Step : 0);
+                body.velocity = new Vector2(Math.Sign(body.velocity.x) * Math.Max(0, x), 0);
             }
         }
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -1)
+        // Without a mask, every layer but 2, Ignore Raycast.
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = ~(1 << 2))
         {
             RaycastHit2D best = new RaycastHit2D { distance = float.PositiveInfinity };
             foreach (Collider2D c in Colliders(layerMask))
