@@ -42,8 +42,7 @@ public class AfterGameTests : Play
     [Fact]
     public void ReplayLoadsCombatAndLeaveTheMenuWithOneMusic()
     {
-        ToMenu();
-        Do("click Menu FightyBtn", "wait 0.5", "click Menu Chadleya", "wait 1");
+        ToCombat();
         After(0, 1, 0);
         Do("click AfterGame Replay", "wait 0.1");
         Assert.Equal("Combat", Engine.SceneName);

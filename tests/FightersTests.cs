@@ -6,18 +6,6 @@ using Xunit;
 
 public class FightersTests : Play
 {
-    // From the start through the menu to the fighters' Combat, chadlia (slot 0) the human.
-    void Fight()
-    {
-        Start(true);
-        Do("click Skip skipMovie", "wait 0.1", "click Menu FightyBtn", "wait 0.5", "click Menu Chadleya", "wait 2");
-    }
-
-    static string State(string name)
-    {
-        return Get<Animator>(name).CurrentState;
-    }
-
     static float X(string name)
     {
         return Game.Find(name).transform.position.x;
@@ -26,7 +14,7 @@ public class FightersTests : Play
     [Fact]
     public void ChadliaWalksInMonjeyaStepsBackAndChadliaGuards()
     {
-        Fight();
+        ToCombat(true);
         float c = X("chadlia"), m = X("monjeya");
         Do("axis Horizontal 1", "wait 0.1");
         Assert.Equal("walk", State("chadlia"));
@@ -41,7 +29,7 @@ public class FightersTests : Play
     [Fact]
     public void RangedAttackHitsForCeilOfFiveTimesDistanceOverTwo()
     {
-        Fight();
+        ToCombat(true);
         IFighter chadlia = Get<IFighter>("chadlia"), monjeya = Get<IFighter>("monjeya");
         Assert.Equal(3.44f, X("monjeya") - X("chadlia"), 3);
         Do("key h", "wait 0.02");
@@ -65,7 +53,7 @@ public class FightersTests : Play
     [Fact]
     public void CloseAttackHidesMonjeyaAndCostsItThree()
     {
-        Fight();
+        ToCombat(true);
         IFighter monjeya = Get<IFighter>("monjeya");
         SpriteRenderer sprite = Get<SpriteRenderer>("monjeya");
         Do("axis Horizontal 1", "wait 0.7", "axis Horizontal 0");
@@ -89,7 +77,7 @@ public class FightersTests : Play
     [Fact]
     public void AIWalksInAttacksAndGuardsOrIdlesWhenChadliaAttacks()
     {
-        Fight();
+        ToCombat(true);
         Assert.InRange(X("monjeya") - X("chadlia"), 3.42f, 3.5f);
         Assert.Equal("walk", State("monjeya"));
         Do("key h", "wait 0.02");
@@ -113,7 +101,7 @@ public class FightersTests : Play
     [Fact]
     public void MatchEndsAtADeathWithTheScoreSavedThenAfterGameLoads()
     {
-        Fight();
+        ToCombat(true);
         IFighter chadlia = Get<IFighter>("chadlia"), monjeya = Get<IFighter>("monjeya");
         for (int i = 0; i < 3000 && monjeya.getHealth() > 0; i++)
         {
@@ -140,7 +128,7 @@ public class FightersTests : Play
     [Fact]
     public void GuardBlocksTheAIsBlowsAndTheTieAtTimeGoesToSlot1()
     {
-        Fight();
+        ToCombat(true);
         Do("axis Horizontal 1", "wait 0.7", "axis Horizontal 0", "axis Vertical -1", "wait 100");
         Assert.Equal("0", Get<Text>("Clock").text);
         Assert.Equal(new[] { 100, 100 }, new[] { Get<IFighter>("chadlia").getHealth(), Get<IFighter>("monjeya").getHealth() });

@@ -10,11 +10,9 @@ public class PlatformerTests : Play
     score board;
     Transform chadlia, monjeya;
 
-    // Through the menu to Combat, playing the chosen side.
     void Fight(string side = "Chadleya")
     {
-        Start();
-        Do("click Skip skipMovie", "wait 0.1", "click Menu FightyBtn", "wait 0.5", "click Menu " + side, "wait 2");
+        ToCombat(false, side);
         board = score.Instance;
         chadlia = Game.Find("chadlia").transform;
         monjeya = Game.Find("monjeya").transform;
@@ -37,11 +35,6 @@ public class PlatformerTests : Play
     static string Label(string name)
     {
         return Get<Text>(name).text;
-    }
-
-    static string State(string name)
-    {
-        return Get<Animator>(name).CurrentState;
     }
 
     [Fact]

@@ -51,10 +51,17 @@ public abstract class Play : IDisposable
         Game.Start(fighters);
     }
 
-    protected void ToMenu()
+    protected void ToMenu(bool fighters = false)
     {
-        Start();
+        Start(fighters);
         Do("click Skip skipMovie", "wait 0.1");
+    }
+
+    // Through the menu to Combat, playing the chosen side.
+    protected void ToCombat(bool fighters = false, string side = "Chadleya")
+    {
+        ToMenu(fighters);
+        Do("click Menu FightyBtn", "wait 0.5", "click Menu " + side, "wait 2");
     }
 
     protected void Do(params string[] commands)
@@ -68,6 +75,11 @@ public abstract class Play : IDisposable
     protected static T Get<T>(string name)
     {
         return Game.Find(name).GetComponent<T>();
+    }
+
+    protected static string State(string name)
+    {
+        return Get<Animator>(name).CurrentState;
     }
 
     protected static bool Shown(string name)
