@@ -117,6 +117,10 @@ public static class Game
             {
                 line.Append(" audio " + audio.clip.name + (audio.isPlaying ? " playing" : " stopped") + " volume " + F(audio.volume));
             }
+            if (audio != null && audio.lastOneShot != null)
+            {
+                line.Append(" sound " + audio.lastOneShot.name);
+            }
             if (line.Length > 0)
             {
                 s.Append("  " + go.name + ":" + line + "\n");

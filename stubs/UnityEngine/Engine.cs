@@ -14,7 +14,7 @@ namespace UnityEngine
         public static TextWriter Out = Console.Out;
         public static bool Quit;
         public static string SceneName;
-        internal static int sceneIndex, frame;
+        internal static int frame;
         internal static bool building;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Routine> routines = new List<Routine>();
@@ -169,7 +169,6 @@ namespace UnityEngine
                 building = false;
             }
             SceneName = name;
-            sceneIndex = index;
             foreach (GameObject o in objects.Skip(first).Where(o => o.activeInHierarchy).ToList())
             {
                 Activate(o, true);

@@ -9,14 +9,13 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float gravityScale = 1f;
-        public float mass = 1f;
         Vector2? target;
 
         public void MovePosition(Vector2 position) { target = position; }
 
         public void AddForce(Vector2 force)
         {
-            velocity = velocity + force * (Engine.Step / mass);
+            velocity = velocity + force * Engine.Step;
         }
 
         internal void Step()
@@ -37,7 +36,7 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector2 offset;
 
-        public Rigidbody2D attachedRigidbody
+        internal Rigidbody2D Body
         {
             get
             {
@@ -98,7 +97,7 @@ namespace UnityEngine
                 body.Step();
                 foreach (Collider2D mine in body.gameObject.components.OfType<Collider2D>().Where(c => c.enabled && !c.isTrigger))
                 {
-                    foreach (Collider2D wall in all.Where(c => !c.isTrigger && c.attachedRigidbody == null && Overlap(mine, c)))
+                    foreach (Collider2D wall in all.Where(c => !c.isTrigger && c.Body == null && Overlap(mine, c)))
                     {
                         PushOut(body, mine, wall);
                     }
@@ -110,7 +109,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody2D ra = a.Body, rb = b.Body;
                     if ((a.isTrigger || b.isTrigger) && (ra != null || rb != null) && ra != rb && Overlap(a, b))
                     {
                         now.Add(Tuple.Create(a, b));

@@ -183,7 +183,7 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get; internal set; }
+        internal bool isDone;
 
         internal override bool keepWaiting { get { return !isDone; } }
     }

@@ -33,10 +33,10 @@ namespace UnityEngine
 
         public bool isDone { get; private set; }
         public string error { get; private set; }
-        public byte[] bytes { get; private set; }
         public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture { get { return new Texture2D(url); } }
         readonly string url;
+        byte[] bytes;
 
         public WWW(string url) : this(url, null, null) { }
 
