@@ -21,7 +21,20 @@ public static class Game
         Engine.LoadNow("Intro");
     }
 
+    // A name that matches no active object is a typing slip: logged, and the next command goes on.
     public static void Command(string line)
+    {
+        try
+        {
+            Run(line);
+        }
+        catch (ArgumentException e)
+        {
+            Debug.LogError(e.Message);
+        }
+    }
+
+    static void Run(string line)
     {
         string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)

@@ -29,6 +29,8 @@ public class FightersTests : Play
     [Fact]
     public void RangedAttackHitsForCeilOfFiveTimesDistanceOverTwo()
     {
+        // A seed where monjeya idles rather than guards.
+        System.Environment.SetEnvironmentVariable("RANDOM_SEED", "3");
         ToCombat(true);
         IFighter chadlia = Get<IFighter>("chadlia"), monjeya = Get<IFighter>("monjeya");
         Assert.Equal(3.44f, X("monjeya") - X("chadlia"), 3);
@@ -36,7 +38,9 @@ public class FightersTests : Play
         string attack = State("chadlia"), shot = "chadliaShot" + attack.Last();
         Assert.Contains(attack, new[] { "atkad1", "atkad2" });
         Assert.Equal(shot, Get<AudioSource>("chadlia").lastOneShot.name);
-        Do("wait 0.34");
+        Do("wait 0.02");
+        Assert.Equal("idle", State("monjeya"));
+        Do("wait 0.32");
         Transform flying = Game.Find(shot + "(Clone)").transform;
         Assert.Equal(2.5f, flying.position.y);
         Assert.InRange(flying.position.x, X("chadlia") + 1.25f, X("monjeya"));
@@ -129,8 +133,9 @@ public class FightersTests : Play
     public void GuardBlocksTheAIsBlowsAndTheTieAtTimeGoesToSlot1()
     {
         ToCombat(true);
-        Do("axis Horizontal 1", "wait 0.7", "axis Horizontal 0", "axis Vertical -1", "wait 100");
+        Do("axis Vertical -1", "wait 101");
         Assert.Equal("0", Get<Text>("Clock").text);
+        Assert.True(X("monjeya") - X("chadlia") >= 1.5f);
         Assert.Equal(new[] { 100, 100 }, new[] { Get<IFighter>("chadlia").getHealth(), Get<IFighter>("monjeya").getHealth() });
         Assert.Equal(new[] { "loose", "win" }, new[] { State("chadlia"), State("monjeya") });
         Assert.Contains("Winner=1\n", Game.Show());

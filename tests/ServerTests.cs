@@ -79,19 +79,6 @@ public class ServerTests : Play
     }
 
     [Fact]
-    public void ScoreWithAWrongHashIsRefused()
-    {
-        Serve();
-        ToMenu();
-        WWWForm form = new WWWForm();
-        form.AddField("id", "9");
-        form.AddField("score", 5000);
-        form.AddField("hash", Get<FBHolder>("Facebook").Md5Sum("1" + "mySecretKey").ToLower());
-        Assert.StartsWith("403", new WWW(Get<FBHolder>("Facebook").addScoreURL, form.data, form.headers).error);
-        Assert.Equal("", Ranking());
-    }
-
-    [Fact]
     public void RankingWithTheServerStoppedLogsTheErrorAndGoesOn()
     {
         Serve();

@@ -59,13 +59,20 @@ namespace UnityEngine
         public float speed = 1f;
         internal string state;
         internal float stateTime;
+        string next;
         readonly HashSet<string> triggers = new HashSet<string>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public string CurrentState { get { return state ?? runtimeAnimatorController?.defaultState; } }
 
+        // The state asked for starts at the Animator's next step, after the scripts' Update.
         public void CrossFade(string stateName, float transitionDuration)
+        {
+            next = stateName;
+        }
+
+        void Play(string stateName)
         {
             state = stateName;
             stateTime = 0f;
@@ -109,16 +116,25 @@ namespace UnityEngine
 
         internal static void UpdateAll(List<Animator> animators)
         {
-            animators.Where(a => a.enabled && a.runtimeAnimatorController != null).ToList().ForEach(a => a.Step());
+            animators.Where(a => a.enabled).ToList().ForEach(a => a.Step());
         }
 
         void Step()
         {
             RuntimeAnimatorController controller = runtimeAnimatorController;
+            if (next != null)
+            {
+                Play(next);
+                next = null;
+            }
+            if (controller == null)
+            {
+                return;
+            }
             foreach (string trigger in triggers.Where(t => controller.transitions.ContainsKey(t)).ToList())
             {
                 triggers.Remove(trigger);
-                CrossFade(controller.transitions[trigger], 0f);
+                Play(controller.transitions[trigger]);
             }
             AnimationClip clip;
             if (speed == 0 || !controller.states.TryGetValue(CurrentState, out clip))
@@ -133,7 +149,7 @@ namespace UnityEngine
             }
             if (!clip.loop && stateTime >= clip.length && CurrentState == clip.name)
             {
-                CrossFade(controller.defaultState, 0f);
+                Play(controller.defaultState);
             }
         }
     }
