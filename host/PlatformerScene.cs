@@ -17,6 +17,7 @@ public static partial class Scenes
 
         RuntimeAnimatorController controller = new RuntimeAnimatorController("idle");
         controller.State("idle", 1, true);
+        controller.State("jump2", 1, true, "!Ground");
         controller.State("attak1", 0.7f, false, "attak1");
         controller.State("attak2", 0.7f, false, "attak2");
         controller.State("attackRpA1", 1, false, "attackA1");

@@ -27,6 +27,14 @@ public class FightersTests : Play
     }
 
     [Fact]
+    public void WalkingIntoMonjeyaStopsChadliaOneBodyWidthFromHer()
+    {
+        ToCombat(true);
+        Do("axis Horizontal 1", "wait 3");
+        Assert.Equal(1f, X("monjeya") - X("chadlia"), 2);
+    }
+
+    [Fact]
     public void RangedAttackHitsForCeilOfFiveTimesDistanceOverTwo()
     {
         // A seed where monjeya idles rather than guards.

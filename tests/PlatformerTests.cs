@@ -51,6 +51,15 @@ public class PlatformerTests : Play
     }
 
     [Fact]
+    public void TheAiStaysOnItsSideWhileChadliaJumpsInFrontOfIt()
+    {
+        Fight();
+        Do("axis Horizontal 1", "wait 1", "axis Horizontal 0", "axis Vertical 1", "wait 0.1", "axis Vertical 0");
+        Assert.True(Until(() => monjeya.position.x < chadlia.position.x || chadlia.position.y < 1.1f, 2));
+        Assert.True(monjeya.position.x > chadlia.position.x);
+    }
+
+    [Fact]
     public void ThrownObjectsHitMonjeyaOrTheAiGuardsAboutSevenInTen()
     {
         Fight();

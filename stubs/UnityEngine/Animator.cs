@@ -22,7 +22,7 @@ namespace UnityEngine
     {
         public string defaultState;
         public readonly Dictionary<string, AnimationClip> states = new Dictionary<string, AnimationClip>();
-        // The trigger or bool parameter that plays a state.
+        // The trigger or bool parameter that plays a state; "!name" plays it while the bool name is false.
         public readonly Dictionary<string, string> transitions = new Dictionary<string, string>();
 
         public RuntimeAnimatorController(string defaultState) : base(defaultState)
@@ -87,9 +87,9 @@ namespace UnityEngine
             bool old;
             bools.TryGetValue(name, out old);
             bools[name] = value;
-            if (value && !old)
+            if (value != old)
             {
-                triggers.Add(name);
+                triggers.Add(value ? name : "!" + name);
             }
         }
 
@@ -135,6 +135,10 @@ namespace UnityEngine
             {
                 triggers.Remove(trigger);
                 Play(controller.transitions[trigger]);
+            }
+            if (controller.transitions.Any(t => t.Value == CurrentState && t.Key.StartsWith("!") && GetBool(t.Key.Substring(1))))
+            {
+                Play(controller.defaultState);
             }
             AnimationClip clip;
             if (speed == 0 || !controller.states.TryGetValue(CurrentState, out clip))

@@ -97,7 +97,7 @@ namespace UnityEngine
                 body.Step();
                 foreach (Collider2D mine in body.gameObject.components.OfType<Collider2D>().Where(c => c.enabled && !c.isTrigger))
                 {
-                    foreach (Collider2D wall in all.Where(c => !c.isTrigger && c.Body == null && Overlap(mine, c)))
+                    foreach (Collider2D wall in all.Where(c => !c.isTrigger && c.Body != body).OrderBy(c => c.Body == null).Where(c => Overlap(mine, c)))
                     {
                         PushOut(body, mine, wall);
                     }
