@@ -151,7 +151,7 @@ namespace UnityEngine
             {
                 Engine.Send(gameObject, e.Value);
             }
-            if (!clip.loop && stateTime >= clip.length && CurrentState == clip.name)
+            if (!clip.loop && stateTime >= clip.length)
             {
                 Play(controller.defaultState);
             }
