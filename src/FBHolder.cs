@@ -13,6 +13,7 @@ public class FBHolder : MonoBehaviour
     private List<object> friends = null;
     private Dictionary<string, string> profile = null;
     string meQueryString = "me";
+    int apiTries;
     MenuScript menuSc;
 
     public string secretKey = "mySecretKey";
@@ -71,7 +72,10 @@ public class FBHolder : MonoBehaviour
             OnLoggedIn();
         }
         else
+        {
             Debug.Log("erreur connexion");
+            buttonconnect.SetActive(true);
+        }
     }
 
 
@@ -118,7 +122,7 @@ public class FBHolder : MonoBehaviour
 
     private void OnLoggedIn()
     {
-
+        apiTries = 0;
         FB.API(meQueryString, HttpMethod.GET, APICallback);
     }
 
@@ -129,7 +133,10 @@ public class FBHolder : MonoBehaviour
         {
             Util.LogError(result.Error);
 
-            FB.API(meQueryString, HttpMethod.GET, APICallback);
+            if (++apiTries < 3)
+                FB.API(meQueryString, HttpMethod.GET, APICallback);
+            else
+                buttonconnect.SetActive(true);
 
             return;
         }

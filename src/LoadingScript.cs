@@ -28,6 +28,7 @@ public class LoadingScript : MonoBehaviour {
     {
         if (async != null)
         {
+            i = (int)(async.progress * 10);
             GUI.DrawTexture(new Rect(Screen.width / 2, Screen.height / 2, 100 * i, 1000), ProgressBar);
         }
 

@@ -184,7 +184,8 @@ public class RankingScript : MonoBehaviour {
     {
         WWW www = new WWW(url);
         yield return www;
-        callback(www.texture, image);
+        if (www.error == null)
+            callback(www.texture, image);
 
 
     }

@@ -39,6 +39,7 @@ public class score : MonoBehaviour {
     public int CoutMonjeya;
     public int CoutChadlia;
     int  gameTime;
+    bool isGameOver;
 
     void Awake()
     {
@@ -65,13 +66,16 @@ public class score : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Called after every hit. Health is never clamped, so more hits during the KO run this again
-    /// and queue more Invokes.
+    /// Called after every hit. Health is never clamped; the knockout sequence runs once, for the
+    /// first hit that ends the match.
     /// </summary>
     void gameOver()
     {
+        if (isGameOver)
+            return;
         if (monjeyaHealth <= 0)
         {
+            isGameOver = true;
             disable();
             // Stops timeCount, which fixes gameTime for setStats.
             StopAllCoroutines();
@@ -104,12 +108,15 @@ public class score : MonoBehaviour {
         }
         else if (ChadliaaHealth <= 0)
         {
+            isGameOver = true;
             disable();
             StopAllCoroutines();
             chadlia.GetComponent<Animator>().SetBool("Ground", true);
             chadlia.GetComponent<Animator>().SetFloat("Speed", 0);
+            chadlia.GetComponent<Animator>().SetTrigger("GameOver");
             monjeya.GetComponent<Animator>().SetBool("Ground", true);
             monjeya.GetComponent<Animator>().SetFloat("Speed", 0);
+            monjeya.GetComponent<Animator>().SetTrigger("GameOver");
 
 
             chadlia.transform.Translate(chadlia.transform.localScale.x == -1 ? 1 : -1, 0, 0);

@@ -129,6 +129,12 @@ public class PlatformerTests : Play
         Assert.True(Until(() => board.ChadliaaHealth < 100, 10));
         Assert.Equal(board.ChadliaaHealth / 100f, Get<Image>("GaugeChadlia").fillAmount);
         Assert.Equal("score:" + (100 - board.ChadliaaHealth) * 10, Label("ScoreMonjeya"));
+        // Out of the AI's forward ray for a jump, then back in range: the AI attacks again.
+        Do("axis Vertical 1", "wait 0.1", "axis Vertical 0");
+        Assert.True(Until(() => chadlia.position.y > 2.5f, 1));
+        Assert.True(Until(() => chadlia.position.y < 1.1f, 3));
+        int health = board.ChadliaaHealth;
+        Assert.True(Until(() => board.ChadliaaHealth < health, 10));
     }
 
     [Fact]

@@ -40,6 +40,7 @@ public class ServerTests : Play
         ToMenu();
         SignIn(null, null);
         Assert.Contains("erreur connexion", log.ToString());
+        Assert.True(Shown("ConnectButton"));
         Assert.True(Shown("FightButton"));
     }
 

@@ -185,6 +185,8 @@ namespace UnityEngine
     {
         internal bool isDone;
 
+        public float progress { get { return isDone ? 1 : 0; } }
+
         internal override bool keepWaiting { get { return !isDone; } }
     }
 }

@@ -55,6 +55,7 @@ namespace UnityStandardAssets._2D
                     playerHited = false;
 
                     CancelInvoke("Attack");
+                    Attakinvoke = false;
                 }
                 if (Hit && HitForward && Hit.collider.tag == "bordure" && HitForward.collider.tag == "bordure" && !m_Character.m_otherPlayer.GetComponent<PlatformerCharacter2D>().jump && !m_Character.jump)
                 {
@@ -75,6 +76,7 @@ namespace UnityStandardAssets._2D
                 {
                     jumpAndMoveBack();
                     CancelInvoke("Attack");
+                    Attakinvoke = false;
                 }
                 else if(lastDistance<1.8f)
                 {
