@@ -58,7 +58,7 @@ public class MenuScript : MonoBehaviour {
     public IEnumerator corChoix(int a) // coroutine en cours
     {
         yield return new WaitForSeconds(0.5f); 
-        Cursor.SetCursor((Texture2D)null, Vector2.zero, CursorMode.Auto);
+        Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
         PlayerPrefs.SetInt("Player", a);
         loading.enabled = true;
         scenes[1].SetActive(false);
@@ -119,7 +119,7 @@ public class MenuScript : MonoBehaviour {
         scenes[0].SetActive(false);
         scenes[1].SetActive(true);
         actualScene = 1;
-        Cursor.SetCursor((Texture2D)null, Vector2.zero, CursorMode.Auto);
+        Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
     }
 
     /// <summary>

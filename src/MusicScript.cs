@@ -42,9 +42,9 @@ public class MusicScript : MonoBehaviour
    /// </summary>
    public  static void AlphaChange(Image img)
     {
-        Color tempColor = img.GetComponent<Image>().color;
+        Color tempColor = img.color;
         tempColor.a = (mute == 1) ? 1f : 0.5f;
-        img.GetComponent<Image>().color = tempColor;
+        img.color = tempColor;
 
     }
 }

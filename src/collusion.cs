@@ -29,7 +29,7 @@ public class collusion : MonoBehaviour
     void OnTriggerEnter2D(Collider2D other)
     {
         // Only these four tags count as hits; any other trigger is ignored and not destroyed.
-        if (other.GetComponent<Collider2D>().tag == "seau" || other.GetComponent<Collider2D>().tag == "spon" || other.GetComponent<Collider2D>().tag == "pong" || other.GetComponent<Collider2D>().tag == "kobk")
+        if (other.tag == "seau" || other.tag == "spon" || other.tag == "pong" || other.tag == "kobk")
         {
             // A computer-driven character blocks about 70% of unguarded hits: a roll above 0.3 in
             // [0,1] plays the guard animation and a dodge sound with no damage.
@@ -50,13 +50,13 @@ public class collusion : MonoBehaviour
 					else 
 					{ 
 						ApplyDammage ();
-						if (other.GetComponent<Collider2D> ().tag == "spon" || other.GetComponent<Collider2D> ().tag == "kobk") {
-							GameObject g = Instantiate (FxSabouna, other.GetComponent<Collider2D> ().transform.position, Quaternion.identity) as GameObject;
+						if (other.tag == "spon" || other.tag == "kobk") {
+							GameObject g = Instantiate (FxSabouna, other.transform.position, Quaternion.identity);
 							// Mirrors the effect against this character's facing: localScale.x of
 							// -1 gives scale (1,1,1), anything else (-1,1,1).
 							g.transform.localScale = transform.localScale.x == -1 ? new Vector3 (1, 1, 1) : new Vector3 (-1, 1, 1);
-						} else if (other.GetComponent<Collider2D> ().tag == "pong" || other.GetComponent<Collider2D> ().tag == "seau") {
-							GameObject g = Instantiate (FxPong, other.GetComponent<Collider2D> ().transform.position, Quaternion.identity) as GameObject;
+						} else if (other.tag == "pong" || other.tag == "seau") {
+							GameObject g = Instantiate (FxPong, other.transform.position, Quaternion.identity);
 							g.transform.localScale = transform.localScale.x == -1 ? new Vector3 (1, 1, 1) : new Vector3 (-1, 1, 1);
 						}
 						// Random.Range with ints excludes the upper bound, so any index is valid;
@@ -72,14 +72,14 @@ public class collusion : MonoBehaviour
                 if (!garde)
                 {
                     ApplyDammage();
-                    if (other.GetComponent<Collider2D>().tag == "spon" || other.GetComponent<Collider2D>().tag == "kobk")
+                    if (other.tag == "spon" || other.tag == "kobk")
                     {
-                        GameObject g = Instantiate(FxSabouna, other.GetComponent<Collider2D>().transform.position, Quaternion.identity) as GameObject;
+                        GameObject g = Instantiate(FxSabouna, other.transform.position, Quaternion.identity);
                         g.transform.localScale = transform.localScale.x == -1 ? new Vector3(1,1,1) : new Vector3(-1,1,1);
                     }
-                    else if(other.GetComponent<Collider2D>().tag == "pong" || other.GetComponent<Collider2D>().tag == "seau")
+                    else if(other.tag == "pong" || other.tag == "seau")
                     {
-                        GameObject g = Instantiate(FxPong, other.GetComponent<Collider2D>().transform.position, Quaternion.identity) as GameObject;
+                        GameObject g = Instantiate(FxPong, other.transform.position, Quaternion.identity);
                         g.transform.localScale = transform.localScale.x == -1 ? new Vector3(1,1,1) : new Vector3(-1,1,1);
                     }
                     source.clip = dammageSound[Random.Range(0, dammageSound.Length)];
@@ -87,7 +87,7 @@ public class collusion : MonoBehaviour
                 }
             }
             // Runs for every accepted hit, blocked or not, so one projectile can never hit twice.
-            Destroy(other.GetComponent<Collider2D>().gameObject);
+            Destroy(other.gameObject);
         }
     }
 

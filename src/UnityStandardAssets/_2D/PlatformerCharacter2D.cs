@@ -186,7 +186,7 @@ namespace UnityStandardAssets._2D
                     sourceAudio.Play();
                     id = 1;
                     GetComponent<SpriteRenderer>().color = effecColortAttack1;
-                    GameObject vfx = Instantiate(attack1effect, transform.position, Quaternion.identity) as GameObject;
+                    GameObject vfx = Instantiate(attack1effect, transform.position, Quaternion.identity);
                     Destroy(vfx, .8f);
                     vfx.transform.parent = transform;
                     Invoke("instanciateObject", playerId == 0 ? .3f : .6f);
@@ -205,7 +205,7 @@ namespace UnityStandardAssets._2D
                 else if (attakA1 && lastDistance < m_distanceAttackAp)
                 {
                     moveP = 0;
-                    GameObject vfx = Instantiate(attackAp11effect, attakApPos.position, Quaternion.identity) as GameObject;
+                    GameObject vfx = Instantiate(attackAp11effect, attakApPos.position, Quaternion.identity);
                     Destroy(vfx, .5f);
                     m_Anim.SetTrigger("attackA1");
 
@@ -226,7 +226,7 @@ namespace UnityStandardAssets._2D
                 else if (attakA2 && lastDistance < m_distanceAttackAp)
                 {
                     moveP = 0;
-                    GameObject vfx = Instantiate(attackAp2effect, attakApPos.position, Quaternion.identity) as GameObject;
+                    GameObject vfx = Instantiate(attackAp2effect, attakApPos.position, Quaternion.identity);
                     Destroy(vfx, .5f);
                     m_Anim.SetTrigger("attackA2");
                     if (playerId == 0)
@@ -252,7 +252,7 @@ namespace UnityStandardAssets._2D
 
         void instanciateObject()
         {
-                    GameObject instaObj = Instantiate(id == 1 ? attack1Object : attack2Object, id == 1 ? positionAttak1.position : positionAttak2.position, Quaternion.identity) as GameObject;
+                    GameObject instaObj = Instantiate(id == 1 ? attack1Object : attack2Object, id == 1 ? positionAttak1.position : positionAttak2.position, Quaternion.identity);
 
                     instaObj.GetComponent<Rigidbody2D>().AddForce(new Vector2(transform.localScale.x == -1 ? -700 : 700, 0));
 
