@@ -66,12 +66,11 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts down from 100 once per second. The clock text must start at the same value as
-    /// gameTime.
+    /// Counts down from 100 once per second.
     /// </summary>
     IEnumerator clocking()
     {
-        clock.text = "100";
+        clock.text = gameTime.ToString();
 
         while (gameTime > 0)
         {

@@ -250,7 +250,7 @@ public abstract class IFighter : MonoBehaviour
 
         health -= dmg;
         // The fill runs from 0 to 1. For example, health 70 fills 0.7.
-        healthBar.fillAmount = (float)health / 100f;
+        healthBar.fillAmount = (float)health / MAX_HEALTH;
         if(health <= 0)
         {
             onDeathHandler();

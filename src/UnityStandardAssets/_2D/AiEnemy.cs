@@ -216,8 +216,7 @@ namespace UnityStandardAssets._2D
         private void checkAnimationState()
         {
             AnimatorClipInfo[] myAnimatorClip = GetComponent<Animator>().GetCurrentAnimatorClipInfo(0);
-            int m_CurrentClipLength = myAnimatorClip.Length;
-            for (int i = 0; i < m_CurrentClipLength; i++)
+            for (int i = 0; i < myAnimatorClip.Length; i++)
             {
 
                 switch (myAnimatorClip[i].clip.name)

@@ -271,8 +271,7 @@ namespace UnityStandardAssets._2D
         private void checkAnimationState()
         {
             AnimatorClipInfo[] myAnimatorClip = m_Anim.GetCurrentAnimatorClipInfo(0);
-            int m_CurrentClipLength = myAnimatorClip.Length;
-            for (int i = 0; i < m_CurrentClipLength; i++)
+            for (int i = 0; i < myAnimatorClip.Length; i++)
             {
               
                 switch (myAnimatorClip[i].clip.name)
@@ -317,8 +316,7 @@ namespace UnityStandardAssets._2D
         private void syncAnimation()
         {
             AnimatorClipInfo[] myAnimatorClip = GetComponent<Animator>().GetCurrentAnimatorClipInfo(0);
-            int m_CurrentClipLength = myAnimatorClip.Length;
-            for (int i = 0; i < m_CurrentClipLength; i++)
+            for (int i = 0; i < myAnimatorClip.Length; i++)
             {
              
                 switch (myAnimatorClip[i].clip.name)
