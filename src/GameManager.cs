@@ -147,13 +147,13 @@ public class GameManager : MonoBehaviour
         }
         // The score uses the human's fighter, whether it won or lost. For example, 40 s left, 25
         // damage dealt and 60 health give 400 + 250 + 600 = 1250.
-        IFighter winnerF = fighters[PlayerPrefs.GetInt("Player")];
-        int score = (int)gameTime * 10 + winnerF.getScore()*10 + winnerF.getHealth()*10;
+        IFighter playerF = fighters[PlayerPrefs.GetInt("Player")];
+        int score = (int)gameTime * 10 + playerF.getScore()*10 + playerF.getHealth()*10;
         PlayerPrefs.SetInt("Score", score);
         
 
         stats[0].text = ((int)gameTime *10).ToString();
-        stats[1].text = ((winnerF.getScore()) * 10).ToString();
-        stats[2].text = ((winnerF.getHealth()) * 10).ToString();
+        stats[1].text = ((playerF.getScore()) * 10).ToString();
+        stats[2].text = ((playerF.getHealth()) * 10).ToString();
     }
 }

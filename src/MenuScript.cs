@@ -128,15 +128,15 @@ public class MenuScript : MonoBehaviour {
     public IEnumerator corClass() // coroutine en cours
     {
         yield return new WaitForSeconds(0.4f); // delai de l'attente en seconde
-        foreach (var rank in scenes)
+        foreach (var scene in scenes)
         {
-            rank.SetActive(false);
+            scene.SetActive(false);
 
 
         }
-        foreach (var rank in hideOnRanking)
+        foreach (var image in hideOnRanking)
         {
-            rank.enabled = false;
+            image.enabled = false;
         }
         rankingPage.SetActive(true);
     }
@@ -162,15 +162,15 @@ public class MenuScript : MonoBehaviour {
     public IEnumerator instructionClass() // coroutine en cours
     {
         yield return new WaitForSeconds(0.4f); // delai de l'attente en seconde
-        foreach (var rank in scenes)
+        foreach (var scene in scenes)
         {
-            rank.SetActive(false);
+            scene.SetActive(false);
 
 
         }
-        foreach (var rank in hideOnRanking)
+        foreach (var image in hideOnRanking)
         {
-            rank.enabled = false;
+            image.enabled = false;
         }
         instructionPage.SetActive(true);
     }
@@ -220,9 +220,9 @@ public class MenuScript : MonoBehaviour {
         scenes[actualScene].SetActive(true);
         anims[0].CrossFade("homeAnim", 0.0f);
 
-        foreach (var rank in hideOnRanking)
+        foreach (var image in hideOnRanking)
         {
-            rank.enabled = true;
+            image.enabled = true;
         }
         print("activateScene " + actualScene);
 

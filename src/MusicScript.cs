@@ -2,14 +2,14 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Persists across scenes. mute is 1 for on and 0 for off, and it is used directly as the volume.
+/// Persists across scenes. volume is 1 for on and 0 for off.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
 public class MusicScript : MonoBehaviour
 {
     private AudioSource music;
     private static MusicScript instance;
-    private static float mute = 1;
+    private static float volume = 1;
 
 
 
@@ -33,8 +33,8 @@ public class MusicScript : MonoBehaviour
     }
     public void MusicBtn()
     {
-        mute = (mute == 0) ? 1 : 0;
-        music.volume = mute;
+        volume = (volume == 0) ? 1 : 0;
+        music.volume = volume;
         AlphaChange(SoundBtnScript.getInstance());
     }
    /// <summary>
@@ -43,7 +43,7 @@ public class MusicScript : MonoBehaviour
    public  static void AlphaChange(Image img)
     {
         Color tempColor = img.color;
-        tempColor.a = (mute == 1) ? 1f : 0.5f;
+        tempColor.a = (volume == 1) ? 1f : 0.5f;
         img.color = tempColor;
 
     }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
-/// Leaderboard shown six rows at a time. currentPage is the index of the first row shown, not a
-/// page number. The UI arrays hold the six row slots.
+/// Leaderboard shown six rows at a time, from the row at index firstRow. The UI arrays hold the
+/// six row slots.
 /// </summary>
 public class RankingScript : MonoBehaviour {
 
@@ -13,7 +13,7 @@ public class RankingScript : MonoBehaviour {
     public Animator rankAnim;
     public string urlScore;
     public Sprite loadingSprite;
-    int pageNb , currentPage, nbreElement;
+    int pageNb , firstRow, nbreElement;
     private bool request =false;
     public static RankingScript instance ;
     [SerializeField]
@@ -35,17 +35,17 @@ public class RankingScript : MonoBehaviour {
     public void nextBtn()
     {
 
-        // Pages only move forward while rows remain. With 14 rows, currentPage goes 0, 6, 12 and
+        // Pages only move forward while rows remain. With 14 rows, firstRow goes 0, 6, 12 and
         // stops.
-        if (currentPage + 6 < nbreElement)
-            currentPage += 6;
+        if (firstRow + 6 < nbreElement)
+            firstRow += 6;
         Affichage();
         
     }
     public void prevBtn()
     {
-        if (currentPage > 0)
-            currentPage -=6;
+        if (firstRow > 0)
+            firstRow -=6;
         Affichage();
        
     }
@@ -121,7 +121,7 @@ public class RankingScript : MonoBehaviour {
                     nbreElement++;
                 }
                 // Each new fetch starts again from the first row.
-                currentPage = 0;
+                firstRow = 0;
             }
             Affichage();
         }
@@ -139,25 +139,25 @@ public class RankingScript : MonoBehaviour {
         }
     }
     /// <summary>
-    /// An arrow is dimmed to half alpha at either end of the list. Rows shown run from currentPage
-    /// to min(currentPage + 6, nbreElement). For example, with 14 rows and currentPage 12, slots 0
+    /// An arrow is dimmed to half alpha at either end of the list. Rows shown run from firstRow
+    /// to min(firstRow + 6, nbreElement). For example, with 14 rows and firstRow 12, slots 0
     /// and 1 show rows 13 and 14, and slots 2 to 5 stay hidden.
     /// </summary>
     void Affichage()
     {
         leftRow.GetComponent<Image>().canvasRenderer.SetAlpha(1);
         RigthRow.GetComponent<Image>().canvasRenderer.SetAlpha(1);
-        if(currentPage <=0)
+        if(firstRow <=0)
         {
             leftRow.GetComponent<Image>().canvasRenderer.SetAlpha(0.5f);
         }
-        if(currentPage +6 >= nbreElement)
+        if(firstRow +6 >= nbreElement)
         {
             RigthRow.GetComponent<Image>().canvasRenderer.SetAlpha(0.5f);
         }
         preAffichage();
         int j = 0;
-        for (int i = currentPage; i < ((currentPage+6 > nbreElement )? nbreElement : currentPage+6);i++, j++)
+        for (int i = firstRow; i < ((firstRow+6 > nbreElement )? nbreElement : firstRow+6);i++, j++)
         {
             names[j].enabled = true;
             names[j].text = (i+1) + "." + Players[i].name;
