@@ -13,12 +13,12 @@ public class banner : MonoBehaviour {
     private string urlbanne;
 
     delegate void LoadPictureCallback(Texture texture, Image image);
-    public static int k = 0;
+    public static int levelsLoaded = 0;
     
     void Start () {
-        // k is static, so it survives scene loads and is shared by all banners; after two loads
-        // the banner stays hidden.
-        if (k>1)
+        // levelsLoaded is static, so it survives scene loads and is shared by all banners; after
+        // two loads the banner stays hidden.
+        if (levelsLoaded>1)
             gameObject.SetActive(false);
         if (gameObject.activeSelf)
         {
@@ -90,6 +90,6 @@ public class banner : MonoBehaviour {
     }
     void OnLevelWasLoaded(int level)
     {
-        k++;
+        levelsLoaded++;
     }
 }

@@ -7,7 +7,7 @@ public class instanciateSondScript : MonoBehaviour {
 	/// <summary>
 	/// Static, so the count survives scene loads and is shared by every instance.
 	/// </summary>
-	public static  int k = 0;
+	public static  int levelsLoaded = 0;
 	// Use this for initialization
 	void Awake () {
 
@@ -15,7 +15,7 @@ public class instanciateSondScript : MonoBehaviour {
 		DontDestroyOnLoad (this);
 
 		// Music starts only while fewer than two scene loads have been counted.
-		if (k <= 1) {
+		if (levelsLoaded <= 1) {
 			Camera.main.GetComponent<AudioSource> ().Play ();
 			Instantiate (music, this.transform.position, Quaternion.identity);
 		}
@@ -26,7 +26,7 @@ public class instanciateSondScript : MonoBehaviour {
 
 	}
 	void OnLevelWasLoaded(int level) { 
-		k++;
+		levelsLoaded++;
 	}
 
 

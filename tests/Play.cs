@@ -18,8 +18,8 @@ public abstract class Play : IDisposable
     protected Play()
     {
         Engine.Out = log;
-        instanciateSondScript.k = 0;
-        banner.k = 0;
+        instanciateSondScript.levelsLoaded = 0;
+        banner.levelsLoaded = 0;
         Environment.SetEnvironmentVariable("RANDOM_SEED", "1");
     }
 

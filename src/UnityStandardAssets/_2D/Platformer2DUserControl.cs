@@ -14,7 +14,7 @@ namespace UnityStandardAssets._2D
         bool m_attack,m_attackA;
 
         float h;
-        bool not;
+        bool borderAhead;
         bool btnAttakPressed,btnAttakApPressed,btnGardePressed,btnGardeDownPressed;
         private void Start()
         {
@@ -34,7 +34,7 @@ namespace UnityStandardAssets._2D
                 m_Jump = true;
 
             }
-            if (btnAttakPressed && !not)
+            if (btnAttakPressed && !borderAhead)
             {
                 if (!m_Character.lockAttack && !m_Character.otherAttack && !m_Character.garde)
                 {
@@ -63,7 +63,7 @@ namespace UnityStandardAssets._2D
                 }
                 btnAttakPressed = false;
             }
-            if (btnAttakApPressed && !not)
+            if (btnAttakApPressed && !borderAhead)
             {
                 if (!m_Character.lockAttackAP && !m_Character.m_otherPlayer.GetComponent<PlatformerCharacter2D>().jump)
                 {
@@ -106,12 +106,12 @@ namespace UnityStandardAssets._2D
                 if(HitBordure && HitBordure.collider.tag == "bordure")
                 {
                     
-                    not = true;
+                    borderAhead = true;
                 }
                 else
                 {
                     
-                    not = false;
+                    borderAhead = false;
                 }
 
                 if (HitForward && HitForward.collider.tag == "Player")
